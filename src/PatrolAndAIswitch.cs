@@ -16,7 +16,7 @@ myAgent=(NavMeshAgent)gameObject.GetComponent(typeof(NavMeshAgent));
 public void Update ()
 {
 	      
-// Within switchingScriptDist, 30 by default, patrol is swapped for EnemyAI once the first raycast
+// Within switchingScriptDist, 30 by default, patrol is swapped for RobotAI once the first raycast
 // hit has a root named "soldier3rdPerson" or "Player". Beyond that range only patrol is
 // re-enabled.
 if(Vector3.Distance(player.transform.position,transform.position)<switchingScriptDist)
@@ -30,7 +30,7 @@ Vector3 reflectVec=Vector3.Reflect(incomingVec,hit.normal);
 if(hit.collider.gameObject.transform.root.gameObject.name=="soldier3rdPerson" || hit.collider.gameObject.transform.root.gameObject.name=="Player")
 {
 ((EnemyPatrolAI)gameObject.GetComponent(typeof(EnemyPatrolAI))).enabled=false;
-((EnemyAI)gameObject.GetComponent(typeof(EnemyAI))).enabled=true;
+((RobotAI)gameObject.GetComponent(typeof(RobotAI))).enabled=true;
 }
 }
 }

@@ -1,0 +1,5 @@
+//================================ the player's health ======================== //
+public class health
+{
+public static float ai=100;
+}
