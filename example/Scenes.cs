@@ -27,13 +27,13 @@ public static class Scenes
         var player = new GameObject("Player") { tag = "Player" };
         player.AddComponent<Collider>().radius = 1;
         var wall = new GameObject("Wall");
-        wall.transform.position = new Vector3(0, 0, -12);
+        wall.transform.position = new Vector3(-12, 0, 0);
         wall.AddComponent<Collider>().radius = 2;
         var blood = new GameObject("Blood");
         blood.AddComponent<OnscreenBlood>().fadeOutTexture = new Texture2D { name = "blood" };
         blood.SetActive(false);
 
-        var turret = Robot("Turret", new Vector3(0, 0, -25), player, blood);
+        var turret = Robot("Turret", new Vector3(-25, 0, 0), player, blood);
         turret.isStaticEnemy = true;
 
         var ai = Robot("Robot", new Vector3(40, 0, 0), player, blood, Point("Point1", 30), Point("Point2", -30));

@@ -65,9 +65,9 @@ namespace UnityEngine
         internal void Move(float seconds)
         {
             var toTarget = target - transform.position;
-            float left = toTarget.length - stoppingDistance;
-            if (stopped || !hasPath || left <= 0) return;
-            transform.position += toTarget.Times(Math.Min(speed * seconds, left) / toTarget.length);
+            float left = toTarget.length, step = speed * seconds;
+            if (stopped || !hasPath || left <= stoppingDistance) return;
+            transform.position = step >= left ? target : transform.position + toTarget.Times(step / left);
         }
     }
 
