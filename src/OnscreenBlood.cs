@@ -30,6 +30,7 @@ alpha=0.8f;
 Color guiColor=GUI.color;
 guiColor.a=alpha;
 GUI.color=guiColor;
+GUI.DrawTexture(new Rect(0,0,Screen.width,Screen.height),fadeOutTexture);
 }
 public void fadeIn()
 {
@@ -41,6 +42,8 @@ fadeDir=-1;
 }
 public void Start()
 {
+if(isShowMeAgainNagain)
+DoItAgain();
 }
 public void AfterMe()
 {

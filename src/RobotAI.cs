@@ -258,6 +258,8 @@ public class RobotAI : MonoBehaviour {
 	public IEnumerator BackToPatrol()
 	{
 		yield return new WaitForSeconds (5);
+		((EnemyPatrolAI)gameObject.GetComponent(typeof(EnemyPatrolAI))).enabled=true;
+		((RobotAI)gameObject.GetComponent(typeof(RobotAI))).enabled=false;
 	}
 	
 	public void BeReadyToAttack()
