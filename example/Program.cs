@@ -35,7 +35,7 @@ public static class Commands
         }
     }
 
-    public static void Wait(float seconds)
+    static void Wait(float seconds)
     {
         for (float t = 0; t < seconds - 1e-4f; t += FrameTime) Engine.Frame(FrameTime);
     }
