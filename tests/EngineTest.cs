@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -22,6 +23,7 @@ public abstract class EngineTest
         Console.SetOut(printed);
     }
 
+    protected int Printed(string line) => Regex.Matches(printed.ToString(), line).Count;
     protected static void Do(params string[] lines) => Array.ForEach(lines, Commands.Run);
     protected static GameObject Named(string name) => Engine.Objects.First(o => o.name == name);
 }

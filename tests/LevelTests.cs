@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -7,7 +6,6 @@ public class LevelTests : EngineTest
 {
     public LevelTests() => Do("pref SoundOn True", "scene level");
 
-    int Printed(string line) => Regex.Matches(printed.ToString(), line).Count;
     static float Alpha => GUI.drawn.Single().alpha;
     static Vector3 RobotAt => Named("Robot").transform.position;
     static bool Playing(string robot, string clip) => Named(robot).GetComponent<Animation>().IsPlaying(clip);

@@ -1,4 +1,3 @@
-using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -8,7 +7,6 @@ public class MenuTests : EngineTest
     static Text Status => Named("gamepadstatusText").GetComponent<Text>();
     static bool Shown(string name) => Named(name).activeInHierarchy;
     static string Pref(string key) => PlayerPrefs.GetString(key);
-    int Printed(string line) => Regex.Matches(printed.ToString(), line).Count;
 
     [Fact]
     public void FirstLaunchStoresSettingsAndFollowsThePad()
