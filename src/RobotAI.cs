@@ -142,7 +142,7 @@ public class RobotAI : MonoBehaviour {
 									StartCoroutine(Attack());
 									if (heroOnscreenBlood && !GUIController.isPause)
 										heroOnscreenBlood.SetActive(true);
-									else
+									else if (heroOnscreenBlood)
 										heroOnscreenBlood.SetActive(false);
 									
 									if (!GUIController.gotTarget)
@@ -157,7 +157,8 @@ public class RobotAI : MonoBehaviour {
 								else
 								{
 									BeReadyToAttack();
-									heroOnscreenBlood.SetActive(false);
+									if (heroOnscreenBlood)
+										heroOnscreenBlood.SetActive(false);
 								}
 							}
 					
@@ -196,7 +197,8 @@ public class RobotAI : MonoBehaviour {
 									
 								}
 				
-					navAgent.Stop(true);
+					if (navAgent)
+						navAgent.Stop(true);
 					targetDir = targetPlayer.position - transform.position;
 					RaycastHit hit;
 					if(Physics.Raycast(transform.position + new Vector3(0,rayCastHeightY,0), targetDir, out hit))
@@ -209,7 +211,7 @@ public class RobotAI : MonoBehaviour {
 							StartCoroutine(Attack());
 							if (heroOnscreenBlood && !GUIController.isPause)
 								heroOnscreenBlood.SetActive(true);
-							else
+							else if (heroOnscreenBlood)
 								heroOnscreenBlood.SetActive(false);
 							
 							if (!GUIController.gotTarget)
@@ -221,7 +223,8 @@ public class RobotAI : MonoBehaviour {
 						else
 						{
 							BeReadyToAttack();
-							heroOnscreenBlood.SetActive(false);
+							if (heroOnscreenBlood)
+								heroOnscreenBlood.SetActive(false);
 						}
 					}
 			}

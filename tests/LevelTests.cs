@@ -35,6 +35,10 @@ public class LevelTests : EngineTest
     [Fact]
     public void StaticRobotFiresOnceTheWallIsMovedWithOneShotSoundASecond()
     {
+        // A turret placed without an agent or a blood overlay.
+        var turret = Named("Turret").GetComponent<RobotAI>();
+        turret.navAgent = null;
+        turret.heroOnscreenBlood = null;
         Do("wait 1");
         Assert.Equal((0, 100f), (Printed("Turret plays gunFire"), health.ai));
         Do("move Wall 0 0 20", "wait 2.2");
@@ -45,11 +49,13 @@ public class LevelTests : EngineTest
     [Fact]
     public void SwitchTurnsOnTheAttackWhenThePlayerIsSeenWithinRange()
     {
+        // A robot placed without a blood overlay.
+        Named("Robot").GetComponent<RobotAI>().heroOnscreenBlood = null;
         Do("wait 2");
         Assert.Equal(40, RobotAt.x);
         Do("move Player 15 0 0", "wait 2");
         Assert.True(RobotAt.x < 40);
-        Assert.True(Named("MuzzleFlash").activeInHierarchy);
+        Assert.True(Named("MuzzleFlash").activeInHierarchy && health.ai < 100);
         // The mission fails with the player's health, and the robot's attacks stop.
         health.ai = 0;
         GUIController.isMissionFailed = true;
