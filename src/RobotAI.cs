@@ -104,8 +104,7 @@ public class RobotAI : MonoBehaviour {
 					// pose.
 					if (Vector3.Distance(target.transform.position, transform.position) < runningStartingDistance && navAgent.hasPath)
 					{
-						// True when the distance is less than attackDist.
-						if (!(Vector3.Distance(target.transform.position,transform.position) >= attackDist))
+						if (Vector3.Distance(target.transform.position,transform.position) < attackDist)
 						{
 							// Stop when we are close enough
 							navAgent.Stop(true);
